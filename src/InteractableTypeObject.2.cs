@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public enum MovementType
+{
+    Fall,
+    Roll,
+    Hop,
+    Ricochet
+}
+
+public enum InteractableClass
+{
+    Benzo,
+    Alcohol,
+    Opiod,
+    Vegetable,
+    HealthStation
+}
