@@ -5,7 +5,8 @@ public enum MovementType
     Fall,
     Roll,
     Hop,
-    Ricochet
+    Ricochet,
+    Piñata
 }
 
 public enum InteractableClass

@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The engine stand-in's state is static.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Builds the scenes as example/ does and starts the game as the menu's buttons do.</summary>
+public abstract class SceneTest
+{
+    protected GameManager manager;
+    protected Player player;
+
+    protected SceneTest()
+    {
+        Scenes.Register();
+    }
+
+    protected void StartGame()
+    {
+        SceneManager.LoadScene(0);
+        Find<MainMenu>().StartGame();
+        Find<StartControl>().Begin();
+        manager = GameManager.inst;
+        player = manager.player;
+    }
+
+    protected static T Find<T>() where T : Object
+    {
+        return Object.FindObjectOfType<T>();
+    }
+
+    protected static void Press(object keyOrButton)
+    {
+        Engine.Press(keyOrButton);
+        Engine.Frame();
+    }
+
+    protected static void Seconds(float seconds)
+    {
+        Engine.Frames((int)System.Math.Round(seconds / Engine.FrameTime));
+    }
+
+    protected bool IsDead
+    {
+        get { return player.GetComponent<Animator>().GetBool("IsDead"); }
+    }
+}
