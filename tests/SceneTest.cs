@@ -16,13 +16,20 @@ public abstract class SceneTest
         Scenes.Register();
     }
 
-    protected void StartGame()
+    /// <summary>Scene 1 as the menu's Start button loads it, before Begin.</summary>
+    protected void LoadGame()
     {
         SceneManager.LoadScene(0);
         Find<MainMenu>().StartGame();
-        Find<StartControl>().Begin();
+        Engine.Frame();
         manager = GameManager.inst;
         player = manager.player;
+    }
+
+    protected void StartGame()
+    {
+        LoadGame();
+        Find<StartControl>().Begin();
     }
 
     protected static T Find<T>() where T : Object
