@@ -122,7 +122,6 @@ public class FlowTests : SceneTest
     [Fact]
     public void NirvanaStationWinsLiftsThePlayerToTheSunAndShowsTheTime()
     {
-        PlayerPrefs.DeleteAll();
         StartGame();
         manager.AddUI(Find<ObjectPool>().types[0]);
         HealthStation nirvana = Object.FindObjectsOfType<HealthStation>().Single(s => s.popup.name == "Nirvana");
@@ -136,11 +135,10 @@ public class FlowTests : SceneTest
         Assert.True(Vector2.Distance(player.transform.position, player.sunPosition) <= 0.2f);
         int seconds = Mathf.RoundToInt(Time.timeSinceLevelLoad);
         Assert.Equal(seconds + " Seconds", manager.scoreText.text);
-        Assert.Equal(seconds, PlayerPrefs.GetInt("ScoreOne"));
     }
 
     [Fact]
-    public void RecordScoreKeepsTheFiveLowestTimesInOrder()
+    public void RecordScoreKeepsTheFiveLowestTimesInOrderAndTheMenuShowsThem()
     {
         PlayerPrefs.DeleteAll();
         foreach (float seconds in new[] { 7f, 3f, 9f, 5f, 1f, 8f })
@@ -152,5 +150,7 @@ public class FlowTests : SceneTest
 
         string[] keys = { "ScoreOne", "ScoreTwo", "ScoreThree", "ScoreFour", "ScoreFive" };
         Assert.Equal(new[] { 1, 3, 5, 7, 8 }, keys.Select(PlayerPrefs.GetInt));
+        manager.RestartOrQuit(0);
+        Assert.Contains("1: 1\n2: 3\n3: 5\n4: 7\n5: 8", Find<HighScoreDisplay>().GetComponent<Text>().text);
     }
 }

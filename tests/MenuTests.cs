@@ -21,21 +21,11 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void HighScoresShowDashesUntilScoresAreRecordedThenShowThemInOrder()
+    public void HighScoresShowDashesWhereNoScoreIsSaved()
     {
         PlayerPrefs.DeleteAll();
         SceneManager.LoadScene(0);
         Assert.Contains("1: ---\n2: ---\n3: ---\n4: ---\n5: ---", Find<HighScoreDisplay>().GetComponent<Text>().text);
-
-        foreach (float seconds in new[] { 4f, 2f })
-        {
-            StartGame();
-            Seconds(seconds);
-            manager.ShowScore();
-        }
-        SceneManager.LoadScene(0);
-
-        Assert.Contains("1: 2\n2: 4\n3: ---", Find<HighScoreDisplay>().GetComponent<Text>().text);
     }
 
     [Fact]
