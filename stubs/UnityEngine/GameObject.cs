@@ -150,10 +150,7 @@ namespace UnityEngine
             {
                 copy.transform.position = position.Value;
             }
-            if (!Engine.building)
-            {
-                Engine.Enable(copy);
-            }
+            Engine.Enable(copy);
             return copy;
         }
 
