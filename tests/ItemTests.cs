@@ -17,9 +17,7 @@ public class ItemTests : SceneTest
     /// <summary>An item of that class touches the player, as the game hands it on.</summary>
     void Take(InteractableClass classification)
     {
-        Interactable item = Object.Instantiate(ObjectPool.inst.interactablePrefab).GetComponent<Interactable>();
-        item.type = ObjectPool.inst.types.Single(t => t.classification == classification);
-        item.Init();
+        Interactable item = Spawn(classification, Vector3.zero);
         item.gameObject.SendMessage("OnTriggerEnter2D", player.GetComponent<Collider2D>());
         Assert.False(item.gameObject.activeSelf);
     }

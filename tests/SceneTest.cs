@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -35,6 +36,15 @@ public abstract class SceneTest
     protected static T Find<T>() where T : Object
     {
         return Object.FindObjectOfType<T>();
+    }
+
+    /// <summary>An item of that class, made and set going as the pool does.</summary>
+    protected static Interactable Spawn(InteractableClass classification, Vector3 position)
+    {
+        Interactable item = Object.Instantiate(ObjectPool.inst.interactablePrefab, position, Quaternion.identity).GetComponent<Interactable>();
+        item.type = ObjectPool.inst.types.Single(t => t.classification == classification);
+        item.Init();
+        return item;
     }
 
     protected static void Press(object keyOrButton)

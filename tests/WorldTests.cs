@@ -12,12 +12,8 @@ public class WorldTests : SceneTest
 
     Interactable Item(MovementType movement)
     {
-        InteractableTypeObject type = ObjectPool.inst.types.Single(t => t.classification == InteractableClass.Opiod);
-        type.movementType = movement;
-        Interactable item = Object.Instantiate(ObjectPool.inst.interactablePrefab, new Vector3(8, 4, 0), Quaternion.identity).GetComponent<Interactable>();
-        item.type = type;
-        item.Init();
-        return item;
+        ObjectPool.inst.types.Single(t => t.classification == InteractableClass.Opiod).movementType = movement;
+        return Spawn(InteractableClass.Opiod, new Vector3(8, 4, 0));
     }
 
     static void Collide(Interactable item, GameObject other, Vector2 normal)
