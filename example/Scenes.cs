@@ -82,6 +82,10 @@ public static class Scenes
             directory.platforms.Add(platform.transform);
         }
 
+        GameObject ground = new GameObject("Ground") { tag = "Boundary" };
+        ground.transform.position = new Vector3(0, -4, 0);
+        ground.AddComponent<BoxCollider2D>().size = new Vector2(12, 1);
+
         GameObject moving = new GameObject("MovingPlatform");
         moving.transform.position = new Vector3(-4, 8, 0);
         moving.AddComponent<BoxCollider2D>().size = new Vector2(2, 0.5f);
@@ -130,7 +134,7 @@ public static class Scenes
         sounds.mainSource = playerObject.AddComponent<AudioSource>();
         sounds.secondSource = playerObject.AddComponent<AudioSource>();
         sounds.keys = new List<string> { "Gulp", "Chomp", "Positive", "Negative", "Pressure", "Thud", "Die", "Jump" };
-        sounds.clips = sounds.keys.Select(key => new AudioClip { name = key }).ToList();
+        sounds.clips = sounds.keys.Select(key => new AudioClip { name = key, length = 0.5f }).ToList();
 
         Player player = playerObject.AddComponent<Player>();
         player.settings = Settings();
@@ -169,7 +173,7 @@ public static class Scenes
         manager.textBox = Window("TextBox", canvas, false);
         manager.gameOverWindow = Window("GameOverWindow", canvas, false);
         manager.player = player;
-        manager.naturalAnxietyGainPerSecond = 0.2f;
+        manager.naturalAnxietyGainPerSecond = 2;
         manager.AnxietyPopup = Popup("Anxiety", true);
     }
 

@@ -65,7 +65,7 @@ public class CameraController : MonoBehaviour
 
         if (Mathf.Abs(distance) > allowedRange)
         {
-            transform.Translate(Vector3.up * ((distance - allowedRange) * rampUpMultiplier) * cameraPanSpeed * Time.smoothDeltaTime);
+            transform.Translate(Vector3.up * ((distance - Mathf.Sign(distance) * allowedRange) * rampUpMultiplier) * cameraPanSpeed * Time.smoothDeltaTime);
         }
     }
 }

@@ -52,7 +52,7 @@ public class FacebookShareButton : MonoBehaviour                  //Script which
             new Uri(shareUrl),
             title,
             shareDescription,
-            null,
+            string.IsNullOrEmpty(shareIconUrl) ? null : new Uri(shareIconUrl),
             ShareCallback);
     }
 

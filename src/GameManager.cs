@@ -71,7 +71,8 @@ public class GameManager : MonoBehaviour {
         while (true) {
             if (!isPaused && increaseAnxiety) {
                 yield return new WaitForEndOfFrame();
-                AlterAnxiety(naturalAnxietyGainPerSecond);
+                // Two frames pass between increases.
+                AlterAnxiety(naturalAnxietyGainPerSecond * Time.smoothDeltaTime * 2);
                 yield return null;
             }
             yield return null;

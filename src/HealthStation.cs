@@ -116,6 +116,7 @@ public class HealthStation : MonoBehaviour
                 {
                     interactingObject = hit.gameObject;
                     sprites = FindObjectOfType<Player>().isMale ? type.interactionAnimatonMale : type.interactionAnimationFemale;
+                    StopCoroutine("Animate");
                     StartCoroutine("Animate");
                     GameManager.inst.increaseAnxiety = false;
                     isInteracting = true;
@@ -128,7 +129,7 @@ public class HealthStation : MonoBehaviour
                     hit.GetComponent<SpriteRenderer>().enabled = false;
                 }
             }
-            else
+            else if (isInteracting)
             {
                 ResetPlayer(hit.gameObject);
             }
@@ -150,8 +151,7 @@ public class HealthStation : MonoBehaviour
 
     /// <summary>
     /// Undoes the rest: anxiety growth resumes and all coroutines stop, then ResetSprites restarts
-    /// the idle animation. The player is shown again on layer 2 with gravity 1. This also runs on
-    /// every step a moving player is inside, which restarts the idle animation each time.
+    /// the idle animation. The player is shown again on layer 2 with gravity 1.
     /// </summary>
     private void ResetPlayer(GameObject hit)
     {

@@ -24,7 +24,7 @@ public class PlatformDirectory : MonoBehaviour
         {
             if (platformPos[i].y > curPos.y)
             {
-                tp = platformPos[i + amount];
+                tp = platformPos[Mathf.Min(i + amount, platformPos.Count - 1)];
                 break; 
             }
         }

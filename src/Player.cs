@@ -70,8 +70,8 @@ public class Player : MonoBehaviour {
         if (GameManager.inst.anxiety > 75) {
             character.Play("Pressure", true, 1);
         }
-        RaycastHit hit;
-        if (Physics.Raycast(transform.position, Vector3.down, out hit, 0.2f)
+        RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector2.down, 0.2f);
+        if (hit.collider != null
             && hit.transform.tag == "Boundary") {
             GameManager.inst.PassThroughPlatform(true);
             character.Play("Thud", false, 0);

@@ -25,7 +25,7 @@ public class PlayerSoundManager : MonoBehaviour {
         } else {
             AudioClip newClip;
             clipDictionary.TryGetValue(key, out newClip);
-            if ((newSource.clip == null) == (newClip != null) && newSource.isPlaying == false) {
+            if (newClip != null && newSource.isPlaying == false) {
                 newSource.clip = newClip;
                 if (newClip != null) {                    
                     newSource.Play();

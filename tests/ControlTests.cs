@@ -44,6 +44,8 @@ public class ControlTests : SceneTest
         HealthStation station = Object.FindObjectsOfType<HealthStation>().Single(s => s.popup.name != "Nirvana");
         Collider2D body = player.GetComponent<Collider2D>();
         player.SetGender(false);
+        // The idle animation is past its first frame when the rest starts.
+        Seconds(0.15f);
         manager.anxiety = 50;
         manager.AddUI(ObjectPool.inst.types[0]);
         EffectBadge badge = manager.currentBadges[0].GetComponent<EffectBadge>();
@@ -55,8 +57,20 @@ public class ControlTests : SceneTest
         Engine.Frame();
         Assert.Equal(50 - station.type.anxietyReductionPerSecond * Engine.FrameTime, manager.anxiety, 4);
         Assert.Equal(timer - (station.type.durationReductionPerSecond + 1) * Engine.FrameTime, badge.timer, 4);
-        Seconds(0.3f);
-        Assert.Contains(station.GetComponent<SpriteRenderer>().sprite, station.type.interactionAnimationFemale.sprite);
+        // Only the rest's animation runs: each frame shows for animationSpeed at least.
+        SpriteRenderer shown = station.GetComponent<SpriteRenderer>();
+        int changedAt = 0;
+        for (int i = 1; i <= 15; i++)
+        {
+            Sprite before = shown.sprite;
+            Engine.Frame();
+            if (shown.sprite != before)
+            {
+                Assert.True(changedAt == 0 || (i - changedAt) * Engine.FrameTime >= station.type.interactionAnimationFemale.animationSpeed);
+                changedAt = i;
+            }
+        }
+        Assert.Contains(shown.sprite, station.type.interactionAnimationFemale.sprite);
 
         player.GetComponent<Rigidbody2D>().velocity = Vector2.right;
         station.gameObject.SendMessage("OnTriggerStay2D", body);
@@ -107,11 +121,12 @@ public class ControlTests : SceneTest
     }
 
     [Fact]
-    public void TargetPointIsThePlatformAmountAboveTheFirstHigherOne()
+    public void TargetPointIsThePlatformAmountAboveTheFirstHigherOneOrTheTopOne()
     {
         PlatformDirectory directory = Find<PlatformDirectory>();
         Assert.Equal(directory.platforms[2].position, directory.TargetPoint(new Vector3(0, 0, 0), 1));
         Assert.Equal(directory.platforms[3].position, directory.TargetPoint(new Vector3(0, 0, 0), 2));
+        Assert.Equal(directory.platforms[5].position, directory.TargetPoint(new Vector3(0, 15, 0), 1));
         Assert.Equal(new Vector3(0, 40, 0), directory.TargetPoint(new Vector3(0, 40, 0), 1));
     }
 

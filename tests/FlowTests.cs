@@ -54,8 +54,8 @@ public class FlowTests : SceneTest
     {
         StartGame();
         float before = manager.anxiety;
-        Engine.Frames(10);
-        Assert.Equal(before + 5 * manager.naturalAnxietyGainPerSecond, manager.anxiety, 3);
+        Seconds(1);
+        Assert.Equal(before + manager.naturalAnxietyGainPerSecond, manager.anxiety, 3);
 
         manager.Pause();
         before = manager.anxiety;

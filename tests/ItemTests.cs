@@ -163,7 +163,7 @@ public class ItemTests : SceneTest
     }
 
     [Fact]
-    public void FallingThroughCountsPassesAndRestoresCollidersAfterTheLast()
+    public void FallingThroughCountsPassesAndRestoresCollidersAfterTheLastOrOnLanding()
     {
         BoxCollider2D[] platforms = Object.FindObjectsOfType<PlatformControl>().Select(p => p.GetComponent<BoxCollider2D>()).ToArray();
         Collider2D body = player.GetComponent<Collider2D>();
@@ -178,6 +178,14 @@ public class ItemTests : SceneTest
         Seconds(0.1f);
         Assert.All(platforms, c => Assert.True(c.isTrigger));
         Seconds(0.15f);
+        Assert.All(platforms, c => Assert.False(c.isTrigger));
+
+        manager.FallThroughPlatforms(3);
+        player.transform.position = Object.FindObjectsOfType<BoxCollider2D>().Single(c => c.tag == "Boundary").transform.position + new Vector3(0, 0.6f, 0);
+        Engine.Frame();
+        Assert.False(player.GetComponent<Animator>().GetBool("IsTumbling"));
+        Assert.Equal("Thud", player.GetComponent<PlayerSoundManager>().mainSource.clip.name);
+        Seconds(0.25f);
         Assert.All(platforms, c => Assert.False(c.isTrigger));
     }
 
@@ -202,6 +210,12 @@ public class ItemTests : SceneTest
         PlayerSoundManager sounds = player.GetComponent<PlayerSoundManager>();
         ScriptableObject.CreateInstance<JumpSound>().OnStateEnter(player.GetComponent<Animator>(), new AnimatorStateInfo(), 0);
         Assert.Equal("Jump", sounds.mainSource.clip.name);
+        Assert.True(sounds.mainSource.isPlaying);
+        sounds.Play("Gulp", false, 0);
+        Assert.Equal("Jump", sounds.mainSource.clip.name);
+        Seconds(0.6f);
+        sounds.Play("Gulp", false, 0);
+        Assert.Equal("Gulp", sounds.mainSource.clip.name);
         Assert.True(sounds.mainSource.isPlaying);
 
         sounds.Play("NULL", false, 0);

@@ -55,11 +55,22 @@ namespace UnityEngine
     {
         public Collider2D collider;
 
+        public Transform transform
+        {
+            get { return collider.transform; }
+        }
+
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public static class Physics2D
     {
+        /// <summary>On every layer but 2, Ignore Raycast.</summary>
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
+        {
+            return Raycast(origin, direction, distance, ~(1 << 2));
+        }
+
         /// <summary>The first box collider on the mask's layers that the ray meets within
         /// distance; boxes are scaled by their object's localScale.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
@@ -99,20 +110,6 @@ namespace UnityEngine
                 }
             }
             return new RaycastHit2D();
-        }
-    }
-
-    public struct RaycastHit
-    {
-        public Transform transform;
-    }
-
-    public static class Physics
-    {
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = new RaycastHit();
-            return false;
         }
     }
 
@@ -175,24 +172,34 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
+        /// <summary>Seconds; set by the host.</summary>
+        public float length;
     }
 
-    /// <summary>Play marks the source playing until Stop.</summary>
+    /// <summary>Play marks the source playing until Stop or, unless it loops, until the clip's
+    /// length has passed in frames.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop;
 
-        public bool isPlaying { get; private set; }
+        bool playing;
+        int playedAt;
+
+        public bool isPlaying
+        {
+            get { return playing && (loop || (Engine.frame - playedAt) * Engine.FrameTime < clip.length); }
+        }
 
         public void Play()
         {
-            isPlaying = true;
+            playing = true;
+            playedAt = Engine.frame;
         }
 
         public void Stop()
         {
-            isPlaying = false;
+            playing = false;
         }
     }
 

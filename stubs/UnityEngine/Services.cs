@@ -181,6 +181,17 @@ namespace UnityEngine
         {
             return (int)Math.Round(value);
         }
+
+        public static int Min(int a, int b)
+        {
+            return Math.Min(a, b);
+        }
+
+        /// <summary>1 for zero and above, -1 below.</summary>
+        public static float Sign(float value)
+        {
+            return value >= 0 ? 1 : -1;
+        }
     }
 
     public static class Random
