@@ -27,9 +27,7 @@ public class PlayerSoundManager : MonoBehaviour {
             clipDictionary.TryGetValue(key, out newClip);
             if (newClip != null && newSource.isPlaying == false) {
                 newSource.clip = newClip;
-                if (newClip != null) {                    
-                    newSource.Play();
-                }
+                newSource.Play();
                 newSource.loop = loop;
             }
         }

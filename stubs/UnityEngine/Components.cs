@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Unity engine's built-in components and assets: not Unity's code. They hold
  * values only: no physics simulation, no rendering, no sound. Physics2D.Raycast tests box
- * colliders; Physics.Raycast finds nothing, as there are no 3D colliders.
+ * colliders.
  */
 using System;
 using System.Collections.Generic;
