@@ -8,26 +8,26 @@ using UnityEngine;
 
 public class CameraController : MonoBehaviour
 {
-    [HeaderAttribute("Player's transform, for tracking")]
+    [Header("Player's transform, for tracking")]
     [SerializeField]
     public Transform player;
-    [RangeAttribute(0.0f, 5.0f)]
-    [HeaderAttribute("The base pan speed for the camera")]
+    [Range(0.0f, 5.0f)]
+    [Header("The base pan speed for the camera")]
     public float cameraPanSpeed;
-    [RangeAttribute(0.0f, 5.0f)]
-    [HeaderAttribute("The amount of y axis freedom the player has")]
+    [Range(0.0f, 5.0f)]
+    [Header("The amount of y axis freedom the player has")]
     public float allowedRange;
-    [RangeAttribute(0.0f, 5.0f)]
-    [HeaderAttribute("Shifts the player position towards the bottom of the screen")]
+    [Range(0.0f, 5.0f)]
+    [Header("Shifts the player position towards the bottom of the screen")]
     public float lowerScreenBias;
-    [RangeAttribute(0.1f, 5.0f)]
-    [HeaderAttribute("Ramps up pan speed as the player moves further away")]
+    [Range(0.1f, 5.0f)]
+    [Header("Ramps up pan speed as the player moves further away")]
     public float rampUpMultiplier;
-    [RangeAttribute(0.1f, 5.0f)]
-    [HeaderAttribute("Locks the camera once the player exceeds this distance")]
+    [Range(0.1f, 5.0f)]
+    [Header("Locks the camera once the player exceeds this distance")]
     public float capRange;
     [SerializeField]
-    [HeaderAttribute("Used for matching the size of the camera to always fit within the boundary")]
+    [Header("Used for matching the size of the camera to always fit within the boundary")]
     public Transform rightBoundary;
 
     private Camera cam;
