@@ -47,10 +47,9 @@ public class FacebookShareButton : MonoBehaviour                  //Script which
 
     public void ShareLink()                                          //Used when not shared with score, and just the URL with image
     {
-        var title = shareTitle;                                    
         FB.ShareLink(
             new Uri(shareUrl),
-            title,
+            shareTitle,
             shareDescription,
             string.IsNullOrEmpty(shareIconUrl) ? null : new Uri(shareIconUrl),
             ShareCallback);
@@ -58,10 +57,8 @@ public class FacebookShareButton : MonoBehaviour                  //Script which
 
     public void ShareScore()                                        //Used after Game Over to share with the player's score
     {
-        var title = shareTitle; 
-        var description = shareDescription;
         FB.FeedShare(
-            string.Empty, null, title, string.Empty, description, null, string.Empty,
+            string.Empty, null, shareTitle, string.Empty, shareDescription, null, string.Empty,
             ShareCallback);
     }
 
