@@ -107,22 +107,22 @@ public class GameManager : MonoBehaviour {
         yield return null;
     }
 
-    public void AddUI(InteractableTypeObject hit) {
+    public void AddUI(InteractableTypeObject type) {
         GameObject newBadge = Instantiate(badge);
         newBadge.transform.SetParent(panel.transform);
         newBadge.transform.localScale = Vector3.one;
         currentBadges.Add(newBadge);
-        newBadge.GetComponent<EffectBadge>().Init(hit);        
+        newBadge.GetComponent<EffectBadge>().Init(type);        
     }
 
-    public void RemoveUI(GameObject hit, InteractableTypeObject type) {
+    public void RemoveUI(GameObject badgeObject, InteractableTypeObject type) {
         if (!player.GetComponent<Animator>().GetBool("IsDead")) {
             player.curEffectsList.Remove(type.classification.ToString());
-            Destroy(hit);
-            currentBadges.Remove(hit);
+            Destroy(badgeObject);
+            currentBadges.Remove(badgeObject);
             player.SpeedAdjustment();
         } else {
-            hit.GetComponent<EffectBadge>().enabled = false;
+            badgeObject.GetComponent<EffectBadge>().enabled = false;
         }
     }
 

@@ -143,9 +143,9 @@ public class HealthStation : MonoBehaviour
 
         // Every EffectBadge in the scene is found again each step, and each one loses timer at
         // durationReductionPerSecond.
-        foreach (EffectBadge badges in FindObjectsOfType<EffectBadge>())
+        foreach (EffectBadge badge in FindObjectsOfType<EffectBadge>())
         {
-            badges.timer -= type.durationReductionPerSecond * Time.smoothDeltaTime;
+            badge.timer -= type.durationReductionPerSecond * Time.smoothDeltaTime;
         }
     }
 
@@ -153,15 +153,15 @@ public class HealthStation : MonoBehaviour
     /// Undoes the rest: anxiety growth resumes and all coroutines stop, then ResetSprites restarts
     /// the idle animation. The player is shown again on layer 2 with gravity 1.
     /// </summary>
-    private void ResetPlayer(GameObject hit)
+    private void ResetPlayer(GameObject player)
     {
         GameManager.inst.increaseAnxiety = true;
         StopAllCoroutines();
         isInteracting = false;
         ResetSprites();
-        hit.GetComponent<SpriteRenderer>().enabled = true;
-        hit.layer = 2;
-        hit.GetComponent<Rigidbody2D>().gravityScale = 1.0f;
+        player.GetComponent<SpriteRenderer>().enabled = true;
+        player.layer = 2;
+        player.GetComponent<Rigidbody2D>().gravityScale = 1.0f;
         interactingObject = null;
     }
 }

@@ -19,15 +19,15 @@ public class PlatformDirectory : MonoBehaviour
 
     public Vector3 TargetPoint(Vector3 curPos, int amount)                //returns a position based on current position. Amount is usually 1, and determines how many platforms ahead they go
     {
-        Vector3 tp = curPos;                                     
+        Vector3 target = curPos;                                     
         for(int i = 0; i < platformPos.Count; i++)
         {
             if (platformPos[i].y > curPos.y)
             {
-                tp = platformPos[Mathf.Min(i + amount, platformPos.Count - 1)];
+                target = platformPos[Mathf.Min(i + amount, platformPos.Count - 1)];
                 break; 
             }
         }
-        return tp; 
+        return target; 
     }
 }

@@ -85,14 +85,14 @@ public class Player : MonoBehaviour {
         yield return null;
     }
 
-    public void Interact(InteractableTypeObject hit) {            
-        if (!totalEffectsList.Contains(hit.classification.ToString())) {
-            totalEffectsList.Add(hit.classification.ToString());
+    public void Interact(InteractableTypeObject type) {            
+        if (!totalEffectsList.Contains(type.classification.ToString())) {
+            totalEffectsList.Add(type.classification.ToString());
         }
 
-        if (hit.classification != InteractableClass.Vegetable) {
-            curEffectsList.Add(hit.classification.ToString());
-            GameManager.inst.AddUI(hit);
+        if (type.classification != InteractableClass.Vegetable) {
+            curEffectsList.Add(type.classification.ToString());
+            GameManager.inst.AddUI(type);
             character.Play("Gulp", false, 0);
         } else {
             character.Play("Chomp", false, 0);
@@ -104,7 +104,7 @@ public class Player : MonoBehaviour {
         int anxietyAdjustment = 0;
         int fallThroughAmount = 0;
 
-        if (hit.classification == InteractableClass.Alcohol) {
+        if (type.classification == InteractableClass.Alcohol) {
             //Alcohol and Painkiller clash
             if (curEffectsList.Contains(InteractableClass.Benzo.ToString()) ||
                 curEffectsList.Contains(InteractableClass.Opiod.ToString())) {
@@ -137,7 +137,7 @@ public class Player : MonoBehaviour {
                     Die();
                 } 
             }            
-        } else if (hit.classification == InteractableClass.Benzo) {
+        } else if (type.classification == InteractableClass.Benzo) {
             if (curEffectsList.Contains(InteractableClass.Alcohol.ToString())) {
                 if (!settings.AlcoholAndPainkillerClash.dies) {
                     anxietyAdjustment = settings.AlcoholAndPainkillerClash.anxietyAdjustment;
@@ -179,7 +179,7 @@ public class Player : MonoBehaviour {
                     Die();
                 }                
             }            
-        } else if (hit.classification == InteractableClass.Opiod) {
+        } else if (type.classification == InteractableClass.Opiod) {
             if (curEffectsList.Contains(InteractableClass.Alcohol.ToString())) {
                 if (!settings.AlcoholAndPainkillerClash.dies) {
                     anxietyAdjustment = settings.AlcoholAndPainkillerClash.anxietyAdjustment;
@@ -221,7 +221,7 @@ public class Player : MonoBehaviour {
                     Die();
                 }                
             }            
-        } else if (hit.classification == InteractableClass.Vegetable) {
+        } else if (type.classification == InteractableClass.Vegetable) {
             anxietyAdjustment = settings.Vegetable.anxietyAdjustment;
             fallThroughAmount = settings.Vegetable.platformsToFallThrough;
         }
